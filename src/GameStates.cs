@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum GameStates
+{
+	Ingame,
+	Win,
+	Lose
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class UI_ProgressBar : MonoBehaviour
+{
+    public int currentValue;
+    public int maxValue;
+    public bool tiled = true;
+    MeshRenderer meshRenderer;
+    Vector3 initialScale;
+    Vector3 initialPosition;
+    Vector2 initialTextureScale;
+
+    public virtual void Start()
+    {
+        meshRenderer = (MeshRenderer)this.gameObject.GetComponent(typeof(MeshRenderer));
+        initialScale = transform.localScale;
+        initialPosition = transform.localPosition;
+        initialTextureScale = meshRenderer.material.mainTextureScale;
+        SetValue(currentValue);
+    }
+
+    public virtual void SetInitialPosition(Vector3 newInitialPosition) { initialPosition = newInitialPosition; }
+
+    public virtual void SetValue(int newValue) {
+        if (newValue <= maxValue && currentValue != newValue)
+        {
+            currentValue = newValue;
+            float texValue;
+            Vector2 texScale;
+            if (tiled) { texValue = initialTextureScale.x * currentValue; texScale = meshRenderer.material.mainTextureScale; texScale.x = texValue; meshRenderer.material.mainTextureScale = texScale; }
+            else { texValue = initialTextureScale.x; texScale = meshRenderer.material.mainTextureScale; texScale.x = texValue; meshRenderer.material.mainTextureScale = texScale; }
+            float value;
+            value = currentValue * initialScale.x;
+            Vector3 scale = transform.localScale;
+            scale.x = value;
+            transform.localScale = scale;
+            float position;
+            position = initialPosition.x - initialScale.x / 2 + transform.localScale.x / 2;
+            Vector3 localPosition = transform.localPosition;
+            localPosition.x = position;
+            transform.localPosition = localPosition;
+        }
+    }
+}
