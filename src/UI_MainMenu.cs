@@ -34,6 +34,7 @@ public class UI_MainMenu : MonoBehaviour
         }
         if (Input.GetMouseButtonUp(0))
         {
+            if (helpWindow.activeSelf) { Destroy(helpWindow); return; }
             Vector3 touchPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, UI_LayerOffsetZ - Camera.main.gameObject.transform.position.z));
             if (playButton.IsPressed(touchPos)) {
                 soundManager.PlaySound(sound_Click);
