@@ -53,7 +53,7 @@ public class EnemySpawner : MonoBehaviour {
 
 	public virtual void Update()
 	{
-    if (currentWave == waves.Length) currentWave = -1;
+    if (currentWave == waves.Length || currentWave < 0) currentWave = -1;
     else if (nextWaveTime < Time.time)
       if (waves[currentWave].GetCurrentQuantity()<waves[currentWave].totalQuantity)
       {

@@ -68,9 +68,9 @@ public class SimpleAnimator : MonoBehaviour {
 	}
 	
 	public virtual void  ChangeMovement ( int chMovement   ){
-		// The repeat counter is loaded from the movement being left, not the one entered: leaving
-		// a movement with cycles 2 makes the next one run three times in all.
-		if(currentMovement != chMovement) cycle = movements[currentMovement].cycles;
+		// The repeat counter is loaded from the movement entered: one with cycles 2 runs three
+		// times in all.
+		if(currentMovement != chMovement) cycle = movements[chMovement].cycles;
 		currentMovement = chMovement;
 		movements[currentMovement].endTime = Time.time + movements[currentMovement].cycleTime;
 	}

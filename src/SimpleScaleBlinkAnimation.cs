@@ -19,8 +19,8 @@ public class SimpleScaleBlinkAnimation : MonoBehaviour {
 	public virtual void  Start (){
 	
 		if(! customObject) customObject = gameObject;
-		// The world-space scale captured here is written back later as the local scale.
-		initialScale = customObject.transform.lossyScale;
+		// The local scale captured here is written back after each blink.
+		initialScale = customObject.transform.localScale;
 		newScale = (initialScale + scaleIncrement); 
 
 	}

@@ -52,9 +52,8 @@ public class Splash : MonoBehaviour {
 			}
 			else {
 				Color splashColor = splashTexture.color;
-				// Alpha rises by 1 per second regardless of appearanceTime, so with the default of
-				// 1 it goes from 0 to about 1.
-				splashColor.a = splashTexture.color.a + Time.deltaTime;
+				// Alpha rises from 0 to about 1 over appearanceTime.
+				splashColor.a = splashTexture.color.a + Time.deltaTime / appearanceTime;
 				splashTexture.color = splashColor;
 			}
 		}
@@ -72,7 +71,7 @@ public class Splash : MonoBehaviour {
 			}
 			else {
 				Color splashColor = splashTexture.color;
-				splashColor.a = splashTexture.color.a - Time.deltaTime;
+				splashColor.a = splashTexture.color.a - Time.deltaTime / appearanceTime;
 				splashTexture.color = splashColor;
 			}
 		}

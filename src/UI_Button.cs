@@ -63,8 +63,8 @@ public class UI_Button : MonoBehaviour {
 	public virtual void SwapTextures(){
 	
 		Texture backupTexture = defaultStateTexture;
-		// Shows the pressed texture and stores the old default as the new pressed one, while
-		// defaultStateTexture itself is kept.
+		// Swaps the two textures and shows the new default one.
+		defaultStateTexture = pressedStateTexture;
 		meshRenderer.material.mainTexture = pressedStateTexture;
 		pressedStateTexture = backupTexture;
 	}

@@ -43,8 +43,8 @@ public class UI_Ingame : MonoBehaviour
         if (loading.gameObject.activeSelf) { loading.gameObject.SetActive(false); }
         if (!soundManager.GetMusicEnabled()) { musicButton.SwapTextures(); }
         if (!soundManager.GetSoundsEnabled()) { soundButton.SwapTextures(); }
-        yield return new WaitForEndOfFrame();
         if (PlayerPrefs.HasKey("TopScore")) { currentRecord = PlayerPrefs.GetInt("TopScore"); }
+        yield return new WaitForEndOfFrame();
         ShowPauseMenu(false);
     }
 
