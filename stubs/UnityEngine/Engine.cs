@@ -22,9 +22,10 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new();
         static readonly Dictionary<int, Action> levels = new();
         internal static int levelToLoad = -1;
-        internal static Vector3 mouse;
-        internal static bool button, lastButton;
-        internal static readonly HashSet<KeyCode> keys = new();
+        public static Vector3 mouse;
+        public static bool button;
+        internal static bool lastButton;
+        public static readonly HashSet<KeyCode> keys = new();
         internal static HashSet<KeyCode> lastKeys = new();
         public static bool quit { get; internal set; }
         public static int errors { get; private set; }
