@@ -181,9 +181,11 @@ public static class Scenes
     static MeshRenderer Mesh(GameObject g, string texture)
     {
         var renderer = Add<MeshRenderer>(g);
-        renderer.material = new Material { mainTexture = new Texture(texture) };
+        renderer.material = Art(texture);
         return renderer;
     }
+
+    static Material Art(string texture) => new Material { mainTexture = new Texture(texture) };
 
     static void Camera()
     {
@@ -251,8 +253,8 @@ public static class Scenes
         enemy.speed = speed;
         enemy.cost = cost;
         enemy.deadTime = 2;
-        enemy.enemySkins = new[] { new Material { mainTexture = new Texture(name.ToLower()) } };
-        enemy.deadSkins = new[] { new Material { mainTexture = new Texture(name.ToLower() + "Dead") } };
+        enemy.enemySkins = new[] { Art(name.ToLower()) };
+        enemy.deadSkins = new[] { Art(name.ToLower() + "Dead") };
         var body = Obj("Body", g.transform, Vector3.zero);
         Mesh(body, name.ToLower());
         var frames = Add<SimpleSpriteAnimator>(body);

@@ -54,6 +54,7 @@ namespace UnityEngine
             components.Add(c);
             if (c is Behaviour b)
             {
+                b.started = false;
                 Engine.behaviours.Add(b);
                 if (b.enabled && activeInHierarchy) Engine.Send(b, "OnEnable");
             }
