@@ -274,15 +274,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                     if ((all[i].isTrigger || all[j].isTrigger) && all[i].Overlaps(all[j]) && now.Add((all[i], all[j])) && !touching.Contains((all[i], all[j])))
                     {
-                        Enter(all[i], all[j]);
-                        Enter(all[j], all[i]);
+                        all[i].SendMessage("OnTriggerEnter", all[j], SendMessageOptions.DontRequireReceiver);
+                        all[j].SendMessage("OnTriggerEnter", all[i], SendMessageOptions.DontRequireReceiver);
                     }
             touching = now;
-        }
-
-        static void Enter(Collider c, Collider other)
-        {
-            foreach (var b in c.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(b, "OnTriggerEnter", other);
         }
     }
 }
