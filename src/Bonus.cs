@@ -1,6 +1,6 @@
 /*
  * Applies a power-up to every enemy in the scene and returns a score change for the caller to add.
- * Killing all active hostile enemies pays their summed cost, and removing the penalty returns the
+ * Killing all living hostile enemies pays their summed cost, and removing the penalty returns the
  * negated parameter.
  */
 using UnityEngine;
@@ -23,7 +23,7 @@ public int parameter;
 				if (tmpEnemy.activeSelf)
 				{
 					tmpScript = (Enemy)tmpEnemy.GetComponent(typeof(Enemy));
-					if (!tmpScript.friendly)
+					if (!tmpScript.friendly && tmpScript.collider.enabled)
 					{
 						earnedScore+=tmpScript.cost;
 						tmpScript.Die();

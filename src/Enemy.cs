@@ -87,7 +87,10 @@ private TextMesh scoreText;
           // none sends the enemy home.
           pizzaPiece = LookForPizzaPiece();
           if ((!pizzaPiece) || (friendly))
+          {
             gotPiece = true;
+            pizzaPiece = null;
+          }
         }
         else LookTo(((PizzaPiece)pizzaPiece).gameObject.transform.position, rotationDamping);
         

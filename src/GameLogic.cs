@@ -56,7 +56,7 @@ private int currentLevel;
     // time, time minus Time.time, rounded.
     time = winConditionTreshhold.time+Time.time;
 
-    IngameUI.SetInitStats(score, winConditionTreshhold.killedFriends, (int)time, pizzaGenerator.GetCurrentPiecesQuantity() );
+    IngameUI.SetInitStats(score, winConditionTreshhold.killedFriends, winConditionTreshhold.time, pizzaGenerator.GetCurrentPiecesQuantity() );
 	}
 	
   public virtual void OnDisable()

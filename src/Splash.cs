@@ -37,7 +37,7 @@ public class Splash : MonoBehaviour {
 	
 	public virtual void Update (){ 
 
-		if(Input.GetKey(KeyCode.Return)) {
+		if(Input.GetKeyDown(KeyCode.Return)) {
 			if( Input.GetKey(KeyCode.LeftAlt) ||
 				Input.GetKey(KeyCode.RightAlt) ) {
 				Screen.fullScreen = !Screen.fullScreen;

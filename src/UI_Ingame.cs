@@ -50,11 +50,11 @@ public class UI_Ingame : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetKeyUp(KeyCode.Escape)) { soundManager.PlaySound(sound_Click); pauseButton.SendMessage("Scale", SendMessageOptions.DontRequireReceiver); if (Time.timeScale > 0) { ShowPauseMenu(true); } else { ShowPauseMenu(false); } }
+        if (Input.GetKeyUp(KeyCode.Escape) && !gameOver) { soundManager.PlaySound(sound_Click); pauseButton.SendMessage("Scale", SendMessageOptions.DontRequireReceiver); if (Time.timeScale > 0) { ShowPauseMenu(true); } else { ShowPauseMenu(false); } }
         if (Input.GetMouseButtonUp(0))
         {
             Vector3 touchPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, UI_LayerOffset));
-            if (pauseButton.IsPressed(touchPos)) { soundManager.PlaySound(sound_Click); pauseButton.SendMessage("Scale", SendMessageOptions.DontRequireReceiver); if (Time.timeScale > 0) { ShowPauseMenu(true); } else { ShowPauseMenu(false); } }
+            if (!gameOver && pauseButton.IsPressed(touchPos)) { soundManager.PlaySound(sound_Click); pauseButton.SendMessage("Scale", SendMessageOptions.DontRequireReceiver); if (Time.timeScale > 0) { ShowPauseMenu(true); } else { ShowPauseMenu(false); } }
             if (Time.timeScale == 0)
             {
                 if (!disabledResume) { if (resumeButton.IsPressed(touchPos)) { if (!gameOver) { soundManager.PlaySound(sound_Click); resumeButton.SendMessage("Scale", SendMessageOptions.DontRequireReceiver); ShowPauseMenu(false); } } }

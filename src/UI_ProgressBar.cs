@@ -16,7 +16,11 @@ public class UI_ProgressBar : MonoBehaviour
         initialScale = transform.localScale;
         initialPosition = transform.localPosition;
         initialTextureScale = meshRenderer.material.mainTextureScale;
-        SetValue(currentValue);
+        // SetValue skips a value equal to the stored one, so the stored value is cleared first and
+        // the bar is laid out for its starting value.
+        int startValue = currentValue;
+        currentValue = -1;
+        SetValue(startValue);
     }
 
     public virtual void SetInitialPosition(Vector3 newInitialPosition) { initialPosition = newInitialPosition; }

@@ -8,7 +8,7 @@ public class applicationControl : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetKey(KeyCode.Return)) { if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt)) { Screen.fullScreen = !Screen.fullScreen; } }
+        if (Input.GetKeyDown(KeyCode.Return)) { if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt)) { Screen.fullScreen = !Screen.fullScreen; } }
         if (Input.GetKey(KeyCode.F4)) { if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt)) { Application.Quit(); } }
     }
 }

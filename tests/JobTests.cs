@@ -81,11 +81,13 @@ public class JobTests : GameTest
     [Fact]
     public void AltEnterTogglesFullScreenAndAltF4Quits()
     {
+        // Held for several frames, the keys toggle once.
+        void Hold(params KeyCode[] held) { Engine.keys.UnionWith(held); Engine.Frame(); Engine.Frame(); Engine.keys.Clear(); }
         Engine.Load(0);
-        Engine.Press(KeyCode.LeftAlt, KeyCode.Return);
+        Hold(KeyCode.LeftAlt, KeyCode.Return);
         Assert.True(Screen.fullScreen);
         LoadGame();
-        Engine.Press(KeyCode.RightAlt, KeyCode.Return);
+        Hold(KeyCode.RightAlt, KeyCode.Return);
         Assert.False(Screen.fullScreen);
         Engine.Press(KeyCode.F4);
         Assert.False(Engine.quit);
@@ -166,10 +168,11 @@ public class JobTests : GameTest
     {
         LoadGame();
         StartLevel();
-        RunUntil(() => Bugs("Ant").Length == 2);
+        RunUntil(() => Bugs("Ant").Length == 3);
+        ClickOn(Bugs("Ant")[0]);
         ClickOn(Find<Bonus>("BonusKillAllEnemies"));
         Assert.Empty(Bugs("Ant"));
-        Assert.Equal(20, Find<Swatter>("Swatter").GetScore());
+        Assert.Equal(30, Find<Swatter>("Swatter").GetScore());
         Assert.Null(GameObject.Find("BonusKillAllEnemies"));
     }
 

@@ -47,6 +47,9 @@ public class RuleTests : GameTest
         Assert.False(Ui.GO_TimeBonusValue_UI.transform.parent.gameObject.activeSelf);
         Assert.False(Ui.GO_LifeBonusValue_UI.transform.parent.gameObject.activeSelf);
         Assert.False(Ui.GO_TotalScoreValue_UI.transform.parent.gameObject.activeSelf);
+        Engine.Show();
+        Engine.Press(KeyCode.Escape);
+        Assert.DoesNotContain("sound click", Engine.Show());
     }
 
     [Fact]
@@ -159,6 +162,11 @@ public class RuleTests : GameTest
         ClickOn(slice);
         Assert.Same(pizza.transform, slice.parent);
         Assert.Contains("sound return", Engine.Show());
+        // A ladybug goes home without the free slice it saw, even when an ant then carries it off.
+        ladybug = Spawn(2, -10, 0);
+        Spawn(0, 12, 0);
+        RunUntil(() => Bugs("Ladybug").Length + Bugs("Ant").Length == 0);
+        Assert.Equal(7, pizza.GetCurrentPiecesQuantity());
     }
 
     [Fact]
@@ -186,6 +194,7 @@ public class RuleTests : GameTest
     public void ProgressBarScalesWithItsValueAndButtonsHitTheirRect()
     {
         StartQuietLevel();
+        Assert.Equal(0, Ui.failsUI.transform.localScale.x);
         var lifes = Ui.lifesUI;
         lifes.SetValue(4);
         Assert.Equal(2, lifes.transform.localScale.x);

@@ -198,6 +198,7 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition => Engine.mouse;
         public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key) && !Engine.lastKeys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => Engine.lastKeys.Contains(key) && !Engine.keys.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && Engine.button;
         public static bool GetMouseButtonUp(int button) => button == 0 && Engine.lastButton && !Engine.button;
