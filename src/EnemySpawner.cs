@@ -27,7 +27,7 @@ public class EnemySpawner : MonoBehaviour {
 	
   public virtual void Start()
 	{
-		spawnPoints = (Transform[])(new UnityScript.Lang.Array(transform.childCount)).ToBuiltin(typeof(Transform));
+		spawnPoints = new Transform[transform.childCount];
     // With no children, the spawner itself is the only spawn point.
     if (spawnPoints.Length==0)
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
 
 public class UI_Ingame : MonoBehaviour
 {
@@ -98,9 +97,9 @@ public class UI_Ingame : MonoBehaviour
             restartPosition.x += 1;
             restartButton.gameObject.transform.localPosition = restartPosition;
         }
-        bonusScore = UnityBuiltins.parseInt(GO_TotalScoreValue_UI.text);
+        bonusScore = int.Parse(GO_TotalScoreValue_UI.text);
         if (currentRecord < bonusScore) { soundManager.PlaySound(sound_Record); currentRecord = bonusScore; PlayerPrefs.SetInt("TopScore", bonusScore); if (recordText) { recordText.Show("NEW RECORD!"); } }
-        if (UnityBuiltins.parseInt(GO_TimeBonusValue_UI.text) <= 0) { GO_TimeBonusValue_UI.transform.parent.gameObject.SetActive(false); }
+        if (int.Parse(GO_TimeBonusValue_UI.text) <= 0) { GO_TimeBonusValue_UI.transform.parent.gameObject.SetActive(false); }
     }
 
     public virtual void ShowPauseMenu(bool visible) {
