@@ -61,10 +61,10 @@ private TextMesh scoreText;
 
 	public virtual void LookTo(Vector3 target, float damping)
 	{
-		Quaternion rototo = Quaternion.LookRotation(target - transform.position);
+		Quaternion targetRotation = Quaternion.LookRotation(target - transform.position);
 		// Turns a share of the remaining angle each frame: with damping 3 at 60 frames per second,
 		// about 5% per frame.
-		transform.rotation = Quaternion.Slerp(transform.rotation, rototo, Time.deltaTime*damping);
+		transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime*damping);
 	}
 
 	
@@ -191,9 +191,9 @@ private TextMesh scoreText;
       else meshRenderer.gameObject.transform.localScale = Vector3.zero;
       ((SimpleSpriteAnimator)meshRenderer.gameObject.GetComponent(typeof(SimpleSpriteAnimator))).enabled = false;
       collider.enabled=false;        
-      Vector3 tmpTransform = transform.position;
-      tmpTransform.y = 0.1f;
-      transform.position = tmpTransform;
+      Vector3 tmpPosition = transform.position;
+      tmpPosition.y = 0.1f;
+      transform.position = tmpPosition;
 			// The corpse stays visible for deadTime seconds before it is removed.
 			Destroy(gameObject, deadTime);
     } else

@@ -35,18 +35,18 @@ private Vector3 startPosition;
   public virtual void Grabbed(GameObject enemy)
 	{
 		transform.parent = enemy.transform;
-		Vector3 tmpTransform = transform.localPosition;
-		tmpTransform.y = 1;
-		transform.localPosition = tmpTransform;
+		Vector3 tmpPosition = transform.localPosition;
+		tmpPosition.y = 1;
+		transform.localPosition = tmpPosition;
 		gameObject.name="grabbedPizzaPiece";
 	}
 	
   public virtual void Dropped()
 	{
 		transform.parent = null;
-		Vector3 tmpTransform = transform.localPosition;
-		tmpTransform.y = 0.9f;
-		transform.localPosition = tmpTransform;
+		Vector3 tmpPosition = transform.localPosition;
+		tmpPosition.y = 0.9f;
+		transform.localPosition = tmpPosition;
 		gameObject.name="PizzaPiece";
 	}
 	

@@ -67,11 +67,11 @@ public class SimpleAnimator : MonoBehaviour {
 	}
 	}
 	
-	public virtual void  ChangeMovement ( int chMovement   ){
+	public virtual void  ChangeMovement ( int newMovement   ){
 		// The repeat counter is loaded from the movement entered: one with cycles 2 runs three
 		// times in all.
-		if(currentMovement != chMovement) cycle = movements[chMovement].cycles;
-		currentMovement = chMovement;
+		if(currentMovement != newMovement) cycle = movements[newMovement].cycles;
+		currentMovement = newMovement;
 		movements[currentMovement].endTime = Time.time + movements[currentMovement].cycleTime;
 	}
 	

@@ -21,11 +21,10 @@ public class UI_Button : MonoBehaviour {
 	
 	public virtual bool  IsPressed ( Vector3 point   ){
 	
-		Vector3 temptPoint = new Vector3();
-		temptPoint = point;
+		Vector3 originalPoint = point;
 		// Swaps y and z so that a point on the x-z plane can be tested against a 2D Rect.
-		point.y = temptPoint.z;
-		point.z = temptPoint.y;
+		point.y = originalPoint.z;
+		point.z = originalPoint.y;
 		
 		// The rect is centred on the object's x and z, with its local x and y scale as its size;
 		// e.g. position x 2 and scale x 1 spans 1.5 to 2.5.
