@@ -92,7 +92,7 @@ private TextMesh scoreText;
             pizzaPiece = null;
           }
         }
-        else LookTo(((PizzaPiece)pizzaPiece).gameObject.transform.position, rotationDamping);
+        else LookTo(pizzaPiece.gameObject.transform.position, rotationDamping);
         
         transform.Translate(Vector3.forward * Time.deltaTime * speed);
       }

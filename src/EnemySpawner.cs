@@ -69,8 +69,7 @@ public class EnemySpawner : MonoBehaviour {
               enemyID = i;
               break;
             }
-    			Enemy enemy;
-          enemy = enemiesPool[enemyID].GetEnemy();
+    			Enemy enemy = enemiesPool[enemyID].GetEnemy();
           if (enemy)
     			{
     				enemy.gameObject.transform.position=new Vector3(spawnPoints[rndLocation].position.x+Random.insideUnitCircle.x*generationRange,spawnPoints[rndLocation].position.y,spawnPoints[rndLocation].position.z+Random.insideUnitCircle.y*generationRange);

@@ -73,17 +73,15 @@ public class Simple3DTextAnimator : MonoBehaviour {
 		
 		textMeshRenderer.enabled = true;
 		
-		// Compares with 0f: a zero speed leaves the current scale as it is instead of collapsing
-		// it to zero.
-		if(!new	System.Single().Equals(scalingSpeed)) {
+		// A zero speed leaves the current scale as it is instead of collapsing it to zero.
+		if(scalingSpeed != 0) {
 			textMesh.gameObject.transform.localScale = new Vector3(0,0,0);
 		}
 		
-		if(!new	System.Single().Equals(rotationSpeed)) {
+		if(rotationSpeed != 0) {
 			
-			float zero = 0;
 			Quaternion rotation = textMesh.gameObject.transform.rotation;
-			rotation.z = zero;
+			rotation.z = 0;
 			textMesh.gameObject.transform.rotation = rotation;
 	}	
 

@@ -53,7 +53,7 @@ public class Swatter : MonoBehaviour {
 			
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit = new	RaycastHit();
-			int pointsToAdd = new	System.Int32();
+			int pointsToAdd = 0;
 			
 			if(Physics.Raycast(ray, out hit, 100f)) {
 

@@ -103,7 +103,7 @@ public class UI_Ingame : MonoBehaviour
     }
 
     public virtual void ShowPauseMenu(bool visible) {
-        if (visible == true)
+        if (visible)
         {
             Time.timeScale = 0;
         } else {

@@ -40,9 +40,8 @@ public class UI_MainMenu : MonoBehaviour
                 soundManager.PlaySound(sound_Click);
                 playButton.SendMessage("Scale", SendMessageOptions.DontRequireReceiver);
                 menuEnemySpawner.gameObject.SetActive(false);
-                Component[] transforms;
-                transforms = GetComponentsInChildren(typeof(Transform));
-                for (int i = 0, j = transforms.Length; i < j; i++)
+                Component[] transforms = GetComponentsInChildren(typeof(Transform));
+                for (int i = 0; i < transforms.Length; i++)
                     ((Transform)transforms[i]).gameObject.SetActive(false);
                 gameObject.SetActive(true);
                 helpWindow.SetActive(true);

@@ -12,7 +12,7 @@ public class UI_ProgressBar : MonoBehaviour
 
     public virtual void Start()
     {
-        meshRenderer = (MeshRenderer)this.gameObject.GetComponent(typeof(MeshRenderer));
+        meshRenderer = (MeshRenderer)gameObject.GetComponent(typeof(MeshRenderer));
         initialScale = transform.localScale;
         initialPosition = transform.localPosition;
         initialTextureScale = meshRenderer.material.mainTextureScale;
@@ -29,19 +29,14 @@ public class UI_ProgressBar : MonoBehaviour
         if (newValue <= maxValue && currentValue != newValue)
         {
             currentValue = newValue;
-            float texValue;
             Vector2 texScale;
-            if (tiled) { texValue = initialTextureScale.x * currentValue; texScale = meshRenderer.material.mainTextureScale; texScale.x = texValue; meshRenderer.material.mainTextureScale = texScale; }
-            else { texValue = initialTextureScale.x; texScale = meshRenderer.material.mainTextureScale; texScale.x = texValue; meshRenderer.material.mainTextureScale = texScale; }
-            float value;
-            value = currentValue * initialScale.x;
+            if (tiled) { texScale = meshRenderer.material.mainTextureScale; texScale.x = initialTextureScale.x * currentValue; meshRenderer.material.mainTextureScale = texScale; }
+            else { texScale = meshRenderer.material.mainTextureScale; texScale.x = initialTextureScale.x; meshRenderer.material.mainTextureScale = texScale; }
             Vector3 scale = transform.localScale;
-            scale.x = value;
+            scale.x = currentValue * initialScale.x;
             transform.localScale = scale;
-            float position;
-            position = initialPosition.x - initialScale.x / 2 + transform.localScale.x / 2;
             Vector3 localPosition = transform.localPosition;
-            localPosition.x = position;
+            localPosition.x = initialPosition.x - initialScale.x / 2 + transform.localScale.x / 2;
             transform.localPosition = localPosition;
         }
     }
