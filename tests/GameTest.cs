@@ -18,7 +18,7 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
     }
 
-    // No script may throw while a job runs.
+    // No script may throw during a test.
     public void Dispose() => Assert.Equal(0, Engine.errors);
 
     protected static T Find<T>(string name) where T : Component => (T)GameObject.Find(name).GetComponent(typeof(T));

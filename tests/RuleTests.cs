@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that play rests on.
 public class RuleTests : GameTest
 {
     static UI_Ingame Ui => Find<UI_Ingame>("IngameUI");

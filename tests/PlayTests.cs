@@ -1,8 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game, through the example's scenes as the program loads them.
-public class JobTests : GameTest
+// One test for each thing a player does in the game, through the example's scenes as the program
+// loads them.
+public class PlayTests : GameTest
 {
     [Fact]
     public void SplashFadesInStaysFadesOutThenLoadsTheMenu()
