@@ -41,8 +41,8 @@ public class BonusesList {
       // Leftover motion is cleared only on dynamic bodies, so a pooled copy starts at rest.
       if ((obj.rigidbody != null)&&(!obj.rigidbody.isKinematic)) 
       {
-        obj.rigidbody.velocity = new Vector3(0,0,0);
-        obj.rigidbody.angularVelocity = new Vector3(0,0,0);
+        obj.rigidbody.velocity = Vector3.zero;
+        obj.rigidbody.angularVelocity = Vector3.zero;
       }
       return obj;
 	  } else return null;

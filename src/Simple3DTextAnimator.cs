@@ -75,7 +75,7 @@ public class Simple3DTextAnimator : MonoBehaviour {
 		
 		// A zero speed leaves the current scale as it is instead of collapsing it to zero.
 		if(scalingSpeed != 0) {
-			textMesh.gameObject.transform.localScale = new Vector3(0,0,0);
+			textMesh.gameObject.transform.localScale = Vector3.zero;
 		}
 		
 		if(rotationSpeed != 0) {

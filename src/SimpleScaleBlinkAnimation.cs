@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class SimpleScaleBlinkAnimation : MonoBehaviour {
 	
-	public Vector3 scaleIncrement = new Vector3(1,1,1);
+	public Vector3 scaleIncrement = Vector3.one;
 	public float scaledDelay = 0.2f;
 	
 	public GameObject customObject;
